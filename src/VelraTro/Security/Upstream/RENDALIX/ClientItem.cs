@@ -6,7 +6,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using VelraTro.AutoMapper;
 using MQTTnet;
-using MQTTnet.Client;
 
 namespace VelraTro.Security.Upstream.RENDALIX
 {

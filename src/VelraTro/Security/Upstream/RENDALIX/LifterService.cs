@@ -54,7 +54,7 @@ namespace VelraTro.Security.Upstream.RENDALIX
                         Channel = request.Channel,
                         Time = request.Time,
                         Status = 2,
-                        SwitchStatus = (request.DoorState == LifterDoorState.Close ? 0 : (byte)1),
+                        SwitchStatus = (request.DoorState == LifterDoorState.Close ? (byte)0 : (byte)1),
                         Weight = (float)request.Weight,
                         FrontStatus = (request.DoorState == LifterDoorState.Open ? (byte)2 : (byte)1),
                         BackStatus = 1,

@@ -5,7 +5,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using VelraTro.Json;
 using MQTTnet;
-using MQTTnet.Client;
 using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
@@ -19,7 +18,7 @@ namespace VelraTro.Security.Upstream.RENDALIX
     public class MQTTClient : IMQTTClient, IDisposable
     {
         private readonly IHostApplicationLifetime _appLifetime;
-        private readonly MqttFactory _factory;
+        private readonly MqttClientFactory _factory;
         private readonly ILogger _logger;
         /// <summary>
         /// Static, so every instance shares the pool, and Dispose on any instance disposes all
@@ -28,7 +27,7 @@ namespace VelraTro.Security.Upstream.RENDALIX
         private static readonly ConcurrentDictionary<string, ClientItem> _clients = new ConcurrentDictionary<string, ClientItem>();
         private bool _isDispose;
 
-        public MQTTClient(IHostApplicationLifetime appLifetime, MqttFactory factory, ILogger<MQTTClient> logger)
+        public MQTTClient(IHostApplicationLifetime appLifetime, MqttClientFactory factory, ILogger<MQTTClient> logger)
         {
             _appLifetime = appLifetime;
             _isDispose = false;

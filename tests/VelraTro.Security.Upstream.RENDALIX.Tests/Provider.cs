@@ -1,0 +1,35 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
+using VelraTro.CAP;
+
+namespace VelraTro.Security.Upstream.RENDALIX.Tests
+{
+    /// <summary>Builds the provider as the host does: a web host builder, the registration and the host's event bus.</summary>
+    internal static class Provider
+    {
+        public static IServiceProvider Build(CapRecorder cap = null, Action<IServiceCollection> configure = null)
+        {
+            var builder = WebApplication.CreateBuilder();
+            builder.Services.AddRENDALIXUpstream();
+            builder.Services.AddSingleton<ICapPublisher>(cap ?? new CapRecorder());
+            configure?.Invoke(builder.Services);
+            return builder.Build().Services;
+        }
+    }
+
+    /// <summary>The host's event bus, keeping what is published.</summary>
+    internal class CapRecorder : ICapPublisher
+    {
+        public List<(string Name, object Content)> Events { get; } = new List<(string, object)>();
+
+        public Task PublishAsync<T>(string name, T contentObj, CancellationToken cancellationToken = default)
+        {
+            Events.Add((name, contentObj));
+            return Task.CompletedTask;
+        }
+    }
+}

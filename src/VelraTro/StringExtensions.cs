@@ -1,28 +1,15 @@
 using System;
-using System.Collections;
 using System.Text;
 
 namespace VelraTro
 {
     /// <summary>
-    /// Checks and conversions on plain values.
+    /// Checks and conversions on strings.
     /// </summary>
-    public static class Extensions
+    public static class StringExtensions
     {
         /// <summary>The image server's base address, which relative image names resolve against; the host sets it.</summary>
         public static Uri ImageServerBaseUri { get; set; }
-
-        /// <summary>False for null, a blank string and an empty collection; else true.</summary>
-        public static bool HasVal(this object value)
-        {
-            return value switch
-            {
-                null => false,
-                string text => !text.IsEmpty(),
-                IEnumerable items => items.GetEnumerator().MoveNext(),
-                _ => true,
-            };
-        }
 
         /// <summary>True for null and a blank string.</summary>
         public static bool IsEmpty(this string value)
@@ -39,7 +26,8 @@ namespace VelraTro
         /// <summary>An absolute URI stays as it is; a relative image name resolves against ImageServerBaseUri.</summary>
         public static string ImageAbsoluteUri(this string value)
         {
-            return Uri.TryCreate(value, UriKind.Absolute, out var uri) ? uri.ToString() : new Uri(ImageServerBaseUri, value).ToString();
+            // On Linux "/a.jpg" parses as an absolute file URI; it is a path on the image server.
+            return Uri.TryCreate(value, UriKind.Absolute, out var uri) && !uri.IsFile ? value : new Uri(ImageServerBaseUri, value).AbsoluteUri;
         }
     }
 }

@@ -3,6 +3,7 @@
 // prints each event, then runs one job:
 //   dotnet run --project example -- JOB INPUT.json
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
@@ -14,6 +15,7 @@ using Newtonsoft.Json.Linq;
 using VelraTro;
 using VelraTro.CAP;
 using VelraTro.Security.Model;
+using VelraTro.Security.Model.Labor;
 using VelraTro.Security.Upstream;
 using VelraTro.Security.Upstream.Abstractions;
 using VelraTro.Security.Upstream.RENDALIX;
@@ -31,6 +33,7 @@ var auth = input["auth"].ToObject<AuthInfo>();
 T Request<T>() => input["request"].ToObject<T>();
 var lifter = app.Services.GetRequiredService<IUpstreamLifterService>();
 var park = app.Services.GetRequiredService<IUpstreamParkService>();
+var realName = app.Services.GetRequiredService<IUpstreamRealNameService>();
 
 try
 {
@@ -41,6 +44,10 @@ try
         "park-vehicle" => await park.PushVehicleAsync(Request<PushVehicleItemRequest>(), auth),
         "park-status" => await park.UpdateStatusAsync(Request<PushParkStatusRequest>(), auth),
         "park-bind" => await park.BindDeviceAsync(Request<BindDeviceRequest>(), auth),
+        "realname-project" => await PushListAsync(Request<List<PushProjectRequest>>(), realName.PushProjectAsync),
+        "realname-personnel" => await PushListAsync(Request<List<PushPersonnelRequest>>(), realName.PushPersonnelAsync),
+        "realname-device" => await realName.BindDeviceAsync(Request<BindDeviceRequest>(), auth),
+        "realname-attend" => await realName.PushAttendAsync(Request<AttendanceItem>(), auth),
         "subscribe" => await SubscribeAsync(),
         _ => throw new ArgumentException($"unknown job {job}"),
     };
@@ -52,6 +59,14 @@ catch (FailException ex)
     return 1;
 }
 return 0;
+
+// Pushes the list, then prints its records with the OutIds that the upstream gave them.
+async Task<bool> PushListAsync<T>(List<T> list, Func<IEnumerable<T>, AuthInfo, CancellationToken, Task<bool>> push)
+{
+    var result = await push(list, auth, default);
+    Console.WriteLine(JsonConvert.SerializeObject(list, Formatting.Indented));
+    return result;
+}
 
 async Task<bool> SubscribeAsync()
 {

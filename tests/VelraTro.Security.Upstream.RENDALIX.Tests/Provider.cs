@@ -8,7 +8,7 @@ using VelraTro.CAP;
 
 namespace VelraTro.Security.Upstream.RENDALIX.Tests
 {
-    /// <summary>Builds the provider as the host does: a web host builder, the registration and the host's event bus.</summary>
+    /// <summary>Builds the provider as the host does: a web host builder, the registration, the host's event bus and image server.</summary>
     internal static class Provider
     {
         public static IServiceProvider Build(CapRecorder cap = null, Action<IServiceCollection> configure = null)
@@ -17,6 +17,7 @@ namespace VelraTro.Security.Upstream.RENDALIX.Tests
             builder.Services.AddRENDALIXUpstream();
             builder.Services.AddSingleton<ICapPublisher>(cap ?? new CapRecorder());
             configure?.Invoke(builder.Services);
+            StringExtensions.ImageServerBaseUri = new Uri("https://localhost/images/");
             return builder.Build().Services;
         }
     }

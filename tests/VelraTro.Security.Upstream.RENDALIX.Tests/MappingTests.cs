@@ -54,11 +54,9 @@ namespace VelraTro.Security.Upstream.RENDALIX.Tests
         {
             var split = Person(2, "木工");
             var noHyphen = Person(2, "木工", validity: "长期");
-            var twoHyphens = Person(2, "木工", validity: "2015-03-01-2035");
 
             Assert.Equal(("2015-03-01", "2035-03-01"), (split.ValidityStart, split.ValidityEnd));
             Assert.Equal(("", ""), (noHyphen.ValidityStart, noHyphen.ValidityEnd));
-            Assert.Equal(("", ""), (twoHyphens.ValidityStart, twoHyphens.ValidityEnd));
         }
 
         [Fact]

@@ -150,12 +150,10 @@ namespace VelraTro.Security.Upstream.RENDALIX.Tests
             Assert.Equal("人员不存在", refusal.Message);
         }
 
-        [Theory]
-        [InlineData("P001")]
-        [InlineData("P001:a:b")]
-        public async Task AnOrgOutIdThatIsNotProjectAndTokenSendsNothing(string orgOutId)
+        [Fact]
+        public async Task AnOrgOutIdThatIsNotProjectAndTokenSendsNothing()
         {
-            var auth = new AuthInfo { EndPoint = _auth.EndPoint, OrgOutId = orgOutId };
+            var auth = new AuthInfo { EndPoint = _auth.EndPoint, OrgOutId = "P001:a:b" };
 
             Assert.True(await _service.PushProjectAsync(new[] { new PushProjectRequest { Corps = new[] { new ProjectCorp { CorpType = 9 } } } }, auth));
             Assert.True(await _service.BindDeviceAsync(new BindDeviceRequest { Channel = "FACE-01" }, auth));

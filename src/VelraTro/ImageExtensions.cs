@@ -43,21 +43,13 @@ namespace VelraTro
             }
         }
 
-        /// <summary>Encodes the picture in the format, at the quality where the format takes one.</summary>
+        /// <summary>Encodes the picture in the format at the quality.</summary>
         public static byte[] ToBytes(this Image image, ImageFormat format, int quality)
         {
             using var stream = new MemoryStream();
-            var encoder = ImageCodecInfo.GetImageEncoders().FirstOrDefault(e => e.FormatID == format.Guid);
-            if (encoder == null)
-            {
-                image.Save(stream, format);
-            }
-            else
-            {
-                using var parameters = new EncoderParameters(1);
-                parameters.Param[0] = new EncoderParameter(Encoder.Quality, (long)quality);
-                image.Save(stream, encoder, parameters);
-            }
+            using var parameters = new EncoderParameters(1);
+            parameters.Param[0] = new EncoderParameter(Encoder.Quality, (long)quality);
+            image.Save(stream, ImageCodecInfo.GetImageEncoders().First(e => e.FormatID == format.Guid), parameters);
             return stream.ToArray();
         }
     }

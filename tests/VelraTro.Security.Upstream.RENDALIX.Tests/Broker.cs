@@ -46,6 +46,15 @@ namespace VelraTro.Security.Upstream.RENDALIX.Tests
             _server.Dispose();
         }
 
+        /// <summary>Drops, from the broker's side, the connection of each client whose id starts so.</summary>
+        public async Task DropAsync(string clientIdPrefix)
+        {
+            foreach (var client in (await _server.GetClientsAsync()).Where(c => c.Id.StartsWith(clientIdPrefix)))
+            {
+                await client.DisconnectAsync();
+            }
+        }
+
         /// <summary>Subscribes a second client to the topic, runs the publish and returns the first message it gets.</summary>
         public async Task<JObject> ReceiveAsync(string topic, Func<Task> publish)
         {

@@ -27,9 +27,17 @@ namespace VelraTro.Security.Upstream.RENDALIX.Tests
             var quiet = await _broker.ReceiveAsync("dev/elevator/H2/rtdata", () => _service.PushRealtimeAsync(
                 new PushLiferItemRequest { OutId = "H2", Channel = "1", Time = time, DoorState = LifterDoorState.Close }, _broker.Auth));
 
-            Assert.Equal(("H1", "2024-05-01T08:00:00.000Z"), ((string)alarmed["from_id"], (string)alarmed["time"]));
+            Assert.Equal(("H1", "2024-05-01T00:00:00.000Z"), ((string)alarmed["from_id"], (string)alarmed["time"]));
             Assert.Equal((1, 2, 12, "12,32"), ((int)Broker.Point(alarmed, 15), (int)Broker.Point(alarmed, 18), (int)Broker.Point(alarmed, 24), (string)Broker.Point(alarmed, 26)));
             Assert.Equal((0, 1, "00"), ((int)Broker.Point(quiet, 15), (int)Broker.Point(quiet, 18), (string)Broker.Point(quiet, 26)));
+        }
+
+        [Fact]
+        public async Task HoistReadingFailsWhenNoBrokerListens()
+        {
+            var auth = new AuthInfo { EndPoint = $"mqtt://127.0.0.1:{Broker.FreePort()}" };
+
+            Assert.False(await _service.PushRealtimeAsync(new PushLiferItemRequest { OutId = "H9", Channel = "1" }, auth));
         }
 
         [Fact]

@@ -41,5 +41,26 @@ namespace VelraTro.Security.Upstream.RENDALIX.Tests
             Assert.Equal(("H1", 12), (reading.Name, reading.Floor));
             Assert.False(received.TryTake(out _, TimeSpan.FromSeconds(1)));
         }
+
+        [Fact]
+        public async Task ASubscriptionGoesOnAfterTheBrokerDropsTheConnection()
+        {
+            var client = Provider.Build().GetRequiredService<IMQTTClient>();
+            var config = new MQTTConfig(_broker.Auth);
+            var received = new BlockingCollection<Reading>();
+            using var publisher = new MqttClientFactory().CreateMqttClient();
+            await publisher.ConnectAsync(new MqttClientOptionsBuilder().WithTcpServer("127.0.0.1", _broker.Port).Build());
+            await client.SubscribeAsync<Reading>(config, "site/gate", received.Add);
+
+            await _broker.DropAsync(config.ClientId);
+            Reading reading = null;
+            for (var i = 0; i < 50 && reading == null; i++)
+            {
+                await publisher.PublishStringAsync("site/gate", "{\"name\":\"G1\"}");
+                received.TryTake(out reading, TimeSpan.FromMilliseconds(200));
+            }
+
+            Assert.Equal("G1", reading?.Name);
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
@@ -11,6 +12,14 @@ namespace VelraTro.Security.Upstream.RENDALIX.Tests
     /// <summary>Builds the provider as the host does: a web host builder, the registration, the host's event bus and image server.</summary>
     internal static class Provider
     {
+        /// <summary>Runs every test at UTC+8, the sites' zone, so that a local time is not a UTC time.</summary>
+        [ModuleInitializer]
+        internal static void UseSiteTimeZone()
+        {
+            Environment.SetEnvironmentVariable("TZ", "Asia/Shanghai");
+            TimeZoneInfo.ClearCachedData();
+        }
+
         public static IServiceProvider Build(CapRecorder cap = null, Action<IServiceCollection> configure = null)
         {
             var builder = WebApplication.CreateBuilder();

@@ -83,6 +83,18 @@ namespace VelraTro.Security.Upstream.RENDALIX.Tests
         }
 
         [Fact]
+        public async Task AnEmptyAnswerFailsTheCorpAndIsRecorded()
+        {
+            _upstream.Answer = body => new HttpResponseMessage(HttpStatusCode.OK);
+
+            var result = await _service.PushProjectAsync(new[] { new PushProjectRequest { Corps = new[] { new ProjectCorp { Id = 10, CorpType = 9 } } } }, _auth);
+
+            Assert.False(result);
+            var recorded = JObject.FromObject(Assert.Single(_cap.Events).Content)["Result"];
+            Assert.Equal((false, "00001", 10L), ((bool)recorded["IsSuccessful"], (string)recorded["Code"], (long)recorded["ItemId"]));
+        }
+
+        [Fact]
         public async Task PersonnelPostsTheTeamOnceThenEachWorkerWithPhotos()
         {
             var worker = Worker(1, 2, "钢筋工");

@@ -77,7 +77,7 @@ namespace Newtonsoft.Json.Converters
 
         public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
         {
-            // Written with a literal 'Z' even though the value is not converted to UTC first.
+            // Written with a literal 'Z', so each value is converted to UTC first.
             string date = SqlDateTime.MinValue.Value.ToString(format);
             if (value is DateTime)
             {
@@ -88,7 +88,7 @@ namespace Newtonsoft.Json.Converters
                 {
                     d = SqlDateTime.MinValue.Value;
                 }
-                date = d.ToString(format);
+                date = d.ToUniversalTime().ToString(format);
             }
             else if (value is DateTimeOffset)
             {
@@ -97,7 +97,7 @@ namespace Newtonsoft.Json.Converters
                 {
                     d = SqlDateTime.MinValue.Value;
                 }
-                date = d.ToString(format);
+                date = d.ToUniversalTime().ToString(format);
             }
             else
             {

@@ -42,6 +42,7 @@ namespace VelraTro.Security.Upstream.RENDALIX
         {
             // Logs the whole request at error level on every push.
             _logger.LogError($"人货梯实时请求数据：{JsonConvert.SerializeObject(request)}");
+            bool result;
 
             // 构造
             {
@@ -68,11 +69,11 @@ namespace VelraTro.Security.Upstream.RENDALIX
                 };
 
                 // 发布
-                await _client.PublishAsync(new MQTTConfig(auth), $"dev/elevator/{request.OutId}/rtdata", message, Constant.Settings, cancellationToken);
+                result = await _client.PublishAsync(new MQTTConfig(auth), $"dev/elevator/{request.OutId}/rtdata", message, Constant.Settings, cancellationToken);
             }
 
             // 返回
-            return true;
+            return result;
         }
 
         /// <summary>人货梯工作记录</summary>

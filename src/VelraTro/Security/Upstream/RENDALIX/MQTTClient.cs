@@ -162,11 +162,15 @@ namespace VelraTro.Security.Upstream.RENDALIX
                 item.Client = _factory.CreateMqttClient();
                 item.Client.DisconnectedAsync += async (e) =>
                 {
-                    // Reconnects only when the item has already been disposed, which is the
-                    // opposite of the flag's name.
-                    if (!_isDispose && item.IsDisposed)
+                    // Reconnects a dropped connection, not a failed connect, unless the client or the
+                    // item is disposed, and renews the subscriptions that the clean session dropped.
+                    if (!_isDispose && !item.IsDisposed && e.ClientWasConnected)
                     {
                         await item.Client.ReconnectAsync();
+                        foreach (var topic in item.Subscribes.Keys)
+                        {
+                            await item.Client.SubscribeAsync(new MqttTopicFilterBuilder().WithTopic(topic).Build());
+                        }
                     }
                 };
                 item.Client.ApplicationMessageReceivedAsync += (e) =>

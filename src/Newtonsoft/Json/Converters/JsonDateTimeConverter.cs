@@ -63,9 +63,8 @@ namespace Newtonsoft.Json.Converters
                     }
 
                     DateTime result = SqlDateTime.MinValue.Value;
-                    // When the parse fails, TryParse leaves result as default(DateTime), not the
-                    // SqlDateTime floor set above.
-                    return DateTime.TryParse(date, CultureInfo.CurrentCulture.DateTimeFormat, DateTimeStyles.AssumeLocal, out result) ? result.ToLocalTime() : result;
+                    // When the parse fails, the SqlDateTime floor is returned.
+                    return DateTime.TryParse(date, CultureInfo.CurrentCulture.DateTimeFormat, DateTimeStyles.AssumeLocal, out result) ? result.ToLocalTime() : SqlDateTime.MinValue.Value;
                 }
             }
             catch (Exception) { }

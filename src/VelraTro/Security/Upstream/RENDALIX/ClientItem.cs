@@ -48,9 +48,8 @@ namespace VelraTro.Security.Upstream.RENDALIX
         /// <returns></returns>
         public Task<MqttClientSubscribeResult> SubscribeAsync(string topicName, Action<string> callback, CancellationToken cancellationToken = default)
         {
-            // The check uses the untrimmed name but the topic is stored trimmed, so " a" passes
-            // this check even when "a" is already stored.
-            if (!Subscribes.ContainsKey(topicName))
+            // The check uses the trimmed name, as the topic is stored trimmed.
+            if (!Subscribes.ContainsKey(topicName.Trim()))
             {
                 string topic = topicName.Trim();
                 var option = new MqttTopicFilterBuilder().WithTopic(topic)

@@ -27,11 +27,11 @@ namespace VelraTro.Security.Upstream.RENDALIX
                         TypeNameHandling = TypeNameHandling.None,
                         NullValueHandling = NullValueHandling.Ignore,
                         MissingMemberHandling = MissingMemberHandling.Ignore,
-                        DateTimeZoneHandling = DateTimeZoneHandling.Local
+                        DateTimeZoneHandling = DateTimeZoneHandling.Local,
+                        // Replaces the default date handling so dates go out in the converter's fixed
+                        // format.
+                        Converters = { new Newtonsoft.Json.Converters.JsonDateTimeConverter() }
                     };
-                    // Replaces the default date handling so dates go out in the converter's fixed
-                    // format.
-                    _settings.Converters.Add(new Newtonsoft.Json.Converters.JsonDateTimeConverter());
                 }
                 return _settings;
             }

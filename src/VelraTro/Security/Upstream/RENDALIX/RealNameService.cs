@@ -496,18 +496,19 @@ namespace VelraTro.Security.Upstream.RENDALIX
         /// <returns></returns>
         private (string projectId, string token, Uri point) Get(AuthInfo auth)
         {
-            // When OrgOutId is missing or does not match the pattern, both values stay empty.
+            // When auth, its EndPoint or OrgOutId is missing, or OrgOutId does not match the
+            // pattern, both values stay empty.
             // Every public method then skips the upstream call and returns true.
             var projectId = string.Empty;
             var token = string.Empty;
 
             // The scheme and port are forced to https and 443 whatever auth.EndPoint specifies.
-            var baseUri = new UriBuilder(auth.EndPoint)
+            var baseUri = auth.HasVal() && auth.EndPoint.HasVal() ? new UriBuilder(auth.EndPoint)
             {
                 Scheme = "https",
                 Port = 443,
-            };
-            if (auth.HasVal() && auth.OrgOutId.HasVal())
+            } : null;
+            if (baseUri.HasVal() && auth.OrgOutId.HasVal())
             {
                 var match = _regex.Match(auth.OrgOutId.Trim());
                 if (match.Success)
@@ -517,7 +518,7 @@ namespace VelraTro.Security.Upstream.RENDALIX
                 }
             }
 
-            return (projectId, token, baseUri.Uri);
+            return (projectId, token, baseUri?.Uri);
         }
         #endregion
 

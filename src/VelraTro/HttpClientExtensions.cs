@@ -21,7 +21,7 @@ namespace VelraTro
 
         /// <summary>
         /// Posts the request as JSON to EndPointBaseUri plus its [PostRequest] path and reads the
-        /// answer into TResponse. A non-success status throws.
+        /// answer into TResponse. A non-success status or an empty answer throws.
         /// </summary>
         public static async Task<TResponse> ExecuteAsyc<TResponse>(this HttpClient client, RequestBase request)
         {
@@ -29,7 +29,7 @@ namespace VelraTro
             var content = new StringContent(JsonConvert.SerializeObject(request, RequestSettings), Encoding.UTF8, post.ContentType);
             using var response = await client.PostAsync(new Uri(request.EndPointBaseUri, post.Path), content);
             response.EnsureSuccessStatusCode();
-            return JsonConvert.DeserializeObject<TResponse>(await response.Content.ReadAsStringAsync());
+            return JsonConvert.DeserializeObject<TResponse>(await response.Content.ReadAsStringAsync()) ?? throw new FailException("上游响应为空");
         }
 
         /// <summary>Leaves [NotParameter] properties out of the body.</summary>

@@ -190,7 +190,7 @@ namespace VelraTro.Security.Upstream.RENDALIX
                 {
                     using var client = _clientFactory.CreateClient("RENDALIX");
                     client.DefaultRequestHeaders.Add("ToKen", token);
-                    var res = await client.ExecuteAsyc<BaseResponse<object>>(item) ?? throw new FailException("上游响应为空");
+                    var res = await client.ExecuteAsyc<BaseResponse<object>>(item);
 
                     if (res.HasVal())
                     {
@@ -258,7 +258,7 @@ namespace VelraTro.Security.Upstream.RENDALIX
                 {
                     using var client = _clientFactory.CreateClient("RENDALIX");
                     client.DefaultRequestHeaders.Add("ToKen", token);
-                    var res = await client.ExecuteAsyc<BaseResponse<object>>(request) ?? throw new FailException("上游响应为空");
+                    var res = await client.ExecuteAsyc<BaseResponse<object>>(request);
 
                     if (res.HasVal())
                     {
@@ -439,7 +439,7 @@ namespace VelraTro.Security.Upstream.RENDALIX
                 {
                     using var client = _clientFactory.CreateClient("RENDALIX");
                     client.DefaultRequestHeaders.Add("ToKen", token);
-                    var res = await client.ExecuteAsyc<BaseResponse<object>>(request) ?? throw new FailException("上游响应为空");
+                    var res = await client.ExecuteAsyc<BaseResponse<object>>(request);
 
                     if (res.HasVal())
                     {

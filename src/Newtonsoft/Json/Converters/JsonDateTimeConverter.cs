@@ -109,19 +109,19 @@ namespace Newtonsoft.Json.Converters
         }
 
         /// <summary>判断是否是数字</summary>
-        /// <param name="helper">字符串</param>
+        /// <param name="value">字符串</param>
         /// <returns></returns>
-        private bool IsNumeric(string helper)
+        private bool IsNumeric(string value)
         {
             Regex numeric = new Regex(REGEX_NUMBERIC);
-            return numeric.IsMatch(helper);
+            return numeric.IsMatch(value);
         }
 
-        private DateTime ToDateTime(long ticks)
+        private DateTime ToDateTime(long milliseconds)
         {
             // Throws ArgumentOutOfRangeException for values outside the DateTimeOffset range;
             // ReadJson catches it and returns the floor date.
-            return DateTimeOffset.FromUnixTimeMilliseconds(ticks).ToLocalTime().DateTime;
+            return DateTimeOffset.FromUnixTimeMilliseconds(milliseconds).ToLocalTime().DateTime;
         }
     }
 }

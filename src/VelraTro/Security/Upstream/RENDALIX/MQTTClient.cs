@@ -140,10 +140,10 @@ namespace VelraTro.Security.Upstream.RENDALIX
         {
             // The pool key hashes upper-cased credentials plus the server, so configs that differ
             // only by letter case share one connection.
-            var uuid = $"{config.UserName}:{config.Password}{config.Server}".ToUpper().MD5();
+            var key = $"{config.UserName}:{config.Password}{config.Server}".ToUpper().MD5();
             // The factory may run more than once under a race; a discarded ClientItem's client is
             // never connected or disposed.
-            var item = _clients.GetOrAdd(uuid, k =>
+            var item = _clients.GetOrAdd(key, k =>
             {
                 // 创建
                 var item = new ClientItem();

@@ -70,7 +70,7 @@ namespace VelraTro.Security.Upstream.RENDALIX
         public async Task<UpstreamResult> PushVehicleAsync(PushVehicleItemRequest request, AuthInfo auth, CancellationToken cancellationToken = default)
         {
             _logger.LogError($"车辆实时请求数据：{JsonConvert.SerializeObject(request)}");
-            var pubResult = new PublishRequest<PublishVehicleItemRequest>
+            var message = new PublishRequest<PublishVehicleItemRequest>
             {
                 FromId = request.OutId,
                 Time = request.LiftTime,
@@ -92,7 +92,7 @@ namespace VelraTro.Security.Upstream.RENDALIX
 
             // Success here means the broker publish succeeded. The fixed Code "00000" is returned
             // whatever the result, so callers must read IsSuccessful rather than Code.
-            var result = await _client.PublishAsync(new MQTTConfig(auth), $"dev/vehicle/{request.OutId}/rtdata", pubResult, null, cancellationToken);
+            var result = await _client.PublishAsync(new MQTTConfig(auth), $"dev/vehicle/{request.OutId}/rtdata", message, null, cancellationToken);
 
             return new UpstreamResult
             {
@@ -117,7 +117,7 @@ namespace VelraTro.Security.Upstream.RENDALIX
         /// <returns></returns>
         public async Task<bool> UpdateStatusAsync(PushParkStatusRequest request, AuthInfo auth, CancellationToken cancellationToken = default)
         {
-            var pubResult = new PublishRequest<PublishVehicleStatusRequest>
+            var message = new PublishRequest<PublishVehicleStatusRequest>
             {
                 FromId = request.OutId,
                 Time = request.UpdateTime,
@@ -131,7 +131,7 @@ namespace VelraTro.Security.Upstream.RENDALIX
                 }
             };
 
-            return await _client.PublishAsync(new MQTTConfig(auth), $"dev/vehicle/{request.OutId}/status", pubResult, null, cancellationToken);
+            return await _client.PublishAsync(new MQTTConfig(auth), $"dev/vehicle/{request.OutId}/status", message, null, cancellationToken);
         }
 
         #endregion

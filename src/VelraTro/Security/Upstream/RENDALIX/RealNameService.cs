@@ -494,7 +494,7 @@ namespace VelraTro.Security.Upstream.RENDALIX
         /// </summary>
         /// <param name="auth"></param>
         /// <returns></returns>
-        private (string projectId, string token, Uri point) Get(AuthInfo auth)
+        private (string projectId, string token, Uri endPoint) Get(AuthInfo auth)
         {
             // When auth, its EndPoint or OrgOutId is missing, or OrgOutId does not match the
             // pattern, both values stay empty.

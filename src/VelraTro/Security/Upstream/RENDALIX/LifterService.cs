@@ -17,7 +17,7 @@ namespace VelraTro.Security.Upstream.RENDALIX
 {
     /// <summary>人货梯服务 - 博智林</summary>
     [Description("博智林智慧工地开放接口")]
-    [Provider("RENDALIX")]
+    [Provider(Constant.ProviderName)]
     public class LifterService : BaseLifterService
     {
         private readonly IMQTTClient _client;

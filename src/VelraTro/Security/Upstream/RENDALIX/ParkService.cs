@@ -15,7 +15,7 @@ namespace VelraTro.Security.Upstream.RENDALIX
     /// 园区服务
     /// </summary>
     [Description("博智林智慧工地")]
-    [Provider("RENDALIX")]
+    [Provider(Constant.ProviderName)]
     public class ParkService : IUpstreamParkService
     {
         /// <summary>

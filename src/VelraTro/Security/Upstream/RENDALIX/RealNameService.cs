@@ -23,7 +23,7 @@ namespace VelraTro.Security.Upstream.RENDALIX
     /// 实名制服务
     /// </summary>
     [Description("博智林智慧工地")]
-    [Provider("RENDALIX")]
+    [Provider(Constant.ProviderName)]
     public class RealNameService : BaseRealNameService
     {
         private readonly IHttpClientFactory _clientFactory;
@@ -188,7 +188,7 @@ namespace VelraTro.Security.Upstream.RENDALIX
                 UpstreamResult result = null;
                 try
                 {
-                    using var client = _clientFactory.CreateClient("RENDALIX");
+                    using var client = _clientFactory.CreateClient(Constant.ProviderName);
                     client.DefaultRequestHeaders.Add("ToKen", token);
                     var res = await client.ExecuteAsyc<BaseResponse<object>>(item);
 
@@ -256,7 +256,7 @@ namespace VelraTro.Security.Upstream.RENDALIX
                 UpstreamResult result = null;
                 try
                 {
-                    using var client = _clientFactory.CreateClient("RENDALIX");
+                    using var client = _clientFactory.CreateClient(Constant.ProviderName);
                     client.DefaultRequestHeaders.Add("ToKen", token);
                     var res = await client.ExecuteAsyc<BaseResponse<object>>(request);
 
@@ -437,7 +437,7 @@ namespace VelraTro.Security.Upstream.RENDALIX
                 UpstreamResult result = null;
                 try
                 {
-                    using var client = _clientFactory.CreateClient("RENDALIX");
+                    using var client = _clientFactory.CreateClient(Constant.ProviderName);
                     client.DefaultRequestHeaders.Add("ToKen", token);
                     var res = await client.ExecuteAsyc<BaseResponse<object>>(request);
 

@@ -62,9 +62,8 @@ namespace Newtonsoft.Json.Converters
                         return ToDateTime(d);
                     }
 
-                    DateTime result = SqlDateTime.MinValue.Value;
                     // When the parse fails, the SqlDateTime floor is returned.
-                    return DateTime.TryParse(date, CultureInfo.CurrentCulture.DateTimeFormat, DateTimeStyles.AssumeLocal, out result) ? result.ToLocalTime() : SqlDateTime.MinValue.Value;
+                    return DateTime.TryParse(date, CultureInfo.CurrentCulture.DateTimeFormat, DateTimeStyles.AssumeLocal, out DateTime result) ? result.ToLocalTime() : SqlDateTime.MinValue.Value;
                 }
             }
             catch (Exception) { }

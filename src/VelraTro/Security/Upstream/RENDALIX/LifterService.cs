@@ -42,7 +42,6 @@ namespace VelraTro.Security.Upstream.RENDALIX
         {
             // Logs the whole request at error level on every push.
             _logger.LogError($"人货梯实时请求数据：{JsonConvert.SerializeObject(request)}");
-            bool result;
 
             // 构造
             {
@@ -62,18 +61,15 @@ namespace VelraTro.Security.Upstream.RENDALIX
                         Height = (float)request.Height,
                         Speed = (float)request.Speed,
                         Obliguity = (float)request.ObliguityX,
-                        Floor = (int)request.Floor,
+                        Floor = request.Floor,
                         PeopleCount = request.PeopleCount,
                         Alarms = GetAlarms(request)
                     }
                 };
 
                 // 发布
-                result = await _client.PublishAsync(new MQTTConfig(auth), $"dev/elevator/{request.OutId}/rtdata", message, Constant.Settings, cancellationToken);
+                return await _client.PublishAsync(new MQTTConfig(auth), $"dev/elevator/{request.OutId}/rtdata", message, Constant.Settings, cancellationToken);
             }
-
-            // 返回
-            return result;
         }
 
         /// <summary>人货梯工作记录</summary>
@@ -99,7 +95,7 @@ namespace VelraTro.Security.Upstream.RENDALIX
                         StartHeight = (float)request.StartHeight,
                         EndHeight = (float)request.EndHeight,
                         Height = (float)Math.Abs(request.EndHeight - request.StartHeight),
-                        Direction = (byte)(request.StartHeight < request.EndHeight ? 1 : 2),
+                        Direction = request.StartHeight < request.EndHeight ? 1 : 2,
                         MaxSpeed = (float)request.MaxSpeed,
                         MaxObliguityX = (float)request.MaxObliguityX,
                         MaxObliguityY = (float)request.MaxObliguityY,
@@ -111,10 +107,7 @@ namespace VelraTro.Security.Upstream.RENDALIX
                 };
 
                 // 发布
-                var result = _client.PublishAsync(new MQTTConfig(auth), $"dev/elevator/{request.OutId}/record", message, Constant.Settings, cancellationToken);
-
-                // 返回
-                return result;
+                return _client.PublishAsync(new MQTTConfig(auth), $"dev/elevator/{request.OutId}/record", message, Constant.Settings, cancellationToken);
             }
         }
 

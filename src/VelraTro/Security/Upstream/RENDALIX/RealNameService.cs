@@ -535,13 +535,11 @@ namespace VelraTro.Security.Upstream.RENDALIX
             if (path.HasVal())
             {
                 var fileName = path.ImageAbsoluteUri();
-                byte[] imgBytes = null;
                 // Download or conversion errors are swallowed and give null, so the fallbacks in
                 // PushPersonAsync can still apply.
                 try
                 {
-                    imgBytes = await GetFileBytesAsync(fileName);
-                    return ConvertToImageBase64String(imgBytes, size, quality);
+                    return ConvertToImageBase64String(await GetFileBytesAsync(fileName), size, quality);
                 }
                 catch
                 {
@@ -580,12 +578,8 @@ namespace VelraTro.Security.Upstream.RENDALIX
         /// <returns></returns>
         private async Task<byte[]> GetFileBytesAsync(string url, CancellationToken cancellationToken = default)
         {
-            byte[] result = null;
-
             using var client = _clientFactory.CreateClient("Image");
-            result = await client.GetByteArrayAsync(url);
-
-            return result;
+            return await client.GetByteArrayAsync(url);
         }
         #endregion
 

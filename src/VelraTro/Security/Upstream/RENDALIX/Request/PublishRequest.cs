@@ -71,7 +71,7 @@ namespace VelraTro.Security.Upstream.RENDALIX.Request
                 // Ticks since the Unix epoch, with both sides in local time, right-padded with
                 // zeros to 19 digits: 12345678901234567 becomes "1234567890123456700". The id is
                 // built once per instance, on first read.
-                _msg_id = (spanTicks).ToString().PadRight(19, '0');
+                _msg_id = spanTicks.ToString().PadRight(19, '0');
 
                 return _msg_id;
             }

@@ -26,8 +26,6 @@ namespace Microsoft.Extensions.DependencyInjection
                 .ForMember(d => d.Name, opt => opt.MapFrom(s => s.Name))
                 .ForMember(d => d.MemberType, opt => opt.MapFrom(s => s.IdentityType == 1 ? "M" : "L"))
                 .ForMember(d => d.Phone, opt => opt.MapFrom(s => s.PhoneNum))
-                .ForMember(d => d.Phone, opt => opt.MapFrom(s => s.PhoneNum))
-                .ForMember(d => d.Phone, opt => opt.MapFrom(s => s.PhoneNum))
                 .ForMember(d => d.CorpName, opt => opt.MapFrom(s => s.CorpName))
                 .ForMember(d => d.CorpType, opt => opt.MapFrom(s => GetCorpType(s.CorpType)))
                 .ForMember(d => d.TeamName, opt => opt.MapFrom(s => s.Team.Name))

@@ -49,9 +49,9 @@ namespace VelraTro.Security.Upstream.RENDALIX
         public Task<MqttClientSubscribeResult> SubscribeAsync(string topicName, Action<string> callback, CancellationToken cancellationToken = default)
         {
             // The check uses the trimmed name, as the topic is stored trimmed.
-            if (!Subscribes.ContainsKey(topicName.Trim()))
+            string topic = topicName.Trim();
+            if (!Subscribes.ContainsKey(topic))
             {
-                string topic = topicName.Trim();
                 var option = new MqttTopicFilterBuilder().WithTopic(topic)
                                                          .Build();
 
